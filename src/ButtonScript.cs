@@ -34,10 +34,12 @@ public class ButtonScript : MonoBehaviour {
 
     public void AboutPanel()
     {
+        about.SetActive(!about.activeSelf);
     }
 
     public void SettingsPanel()
     {
+        settings.SetActive(!settings.activeSelf);
     }
 
     public void ExitGame()

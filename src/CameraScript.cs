@@ -55,46 +55,45 @@ void Start(){
             transform.position = Vector3.Slerp (transform.position, new Vector3(player.position.x, 0 + player.position.y + A, player.position.z + B), Time.deltaTime * speed);
         }
 
-        // The first width bracket that fits wins. A width over 1600 matches no branch, so xScale
-        // keeps its last value, which is 0 if none was ever set.
-        if(Screen.width <= 480 && xScale != 20){
+        // The first width bracket that fits wins; widths over 1600 get 45.
+        if(Screen.width <= 480){
             xScale = 20;
         }
-        else if(Screen.width <= 768 && xScale != 25){
+        else if(Screen.width <= 768){
             xScale = 25;
         }
-        else if(Screen.width <= 1024 && xScale != 30){
+        else if(Screen.width <= 1024){
             xScale = 30;
         }
-        else if(Screen.width <= 1378 && xScale != 35){
+        else if(Screen.width <= 1378){
             xScale = 35;
         }
-        else if(Screen.width <= 1600 && xScale != 40){
+        else if(Screen.width <= 1600){
             xScale = 40;
         }
-        else if(Screen.width <= 1600 && xScale != 45){
+        else{
             xScale = 45;
         }
         // A height over 1600 likewise leaves zScale unchanged.
-        if(Screen.height <= 320 && zScale != 15){
+        if(Screen.height <= 320){
             zScale = 15;
         }
-        else if(Screen.height <= 480 && zScale != 20){
+        else if(Screen.height <= 480){
             zScale = 20;
         }
-        else if(Screen.height <= 640 && zScale != 25){
+        else if(Screen.height <= 640){
             zScale = 25;
         }
-        else if(Screen.height <= 800 && zScale != 30){
+        else if(Screen.height <= 800){
             zScale = 30;
         }
-        else if(Screen.height <= 1024 && zScale != 35){
+        else if(Screen.height <= 1024){
             zScale = 35;
         }
-        else if(Screen.height <= 1378 && zScale != 40){
+        else if(Screen.height <= 1378){
             zScale = 40;
         }
-        else if(Screen.height <= 1600 && zScale != 45){
+        else if(Screen.height <= 1600){
             zScale = 45;
         }
         if(BC){

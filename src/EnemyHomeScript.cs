@@ -383,10 +383,8 @@ public class EnemyHomeScript : MonoBehaviour
         int level = 1;
         if (TS)
         {
-            // min / divide is integer division if TS.min is an int, so the result is floored
-            // before CeilToInt. For example, min 7 and divide 2 gives 3. Before divide minutes
-            // have passed, the level is 0.
-            level = Mathf.CeilToInt(TS.min / divide);
+            // Rounded up: min 7 and divide 2 gives 4. At minute 0 the level is 0.
+            level = Mathf.CeilToInt(TS.min / (float)divide);
         }
         return level;
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.AI;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -157,7 +157,7 @@ public class TotemScript : MonoBehaviour {
     int getLevel(int divide){
         int l = 1;
         if (TS){
-            l = Mathf.CeilToInt(TS.min/divide);
+            l = Mathf.CeilToInt(TS.min/(float)divide);
         }
         return l;
     }
