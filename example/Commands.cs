@@ -126,8 +126,6 @@ public static class Commands
             case "quit":
                 Application.Quit();
                 return "";
-            case "help":
-                return Help + "\n";
             default:
                 return "error: unknown command '" + cmd + "' (" + Help + ")\n";
         }

@@ -11,15 +11,16 @@ public class SunScript : MonoBehaviour {
 	/// </summary>
 	public float speed = 1;
 	public bool isDay;
-	float angle;
+	float angle, yaw;
 
 	void Start () {
 		angle = transform.eulerAngles.x;
+		yaw = transform.eulerAngles.y;
 	}
 
 	void Update () {
 		angle = (angle + speed * Time.deltaTime) % 360;
-		transform.rotation = Quaternion.Euler (angle, transform.eulerAngles.y, 0);
+		transform.rotation = Quaternion.Euler (angle, yaw, 0);
 		// Between 0 and 180 degrees the sun points down onto the ground.
 		isDay = angle < 180;
 	}

@@ -152,16 +152,23 @@ public class JobTests
         Load(2);
         var troll = Near("Troll(Clone)", new Vector3(0, 0, 2));
         Hero.criticalChance = 100;
-        Do("attack 0 2");
-        Do("wait 0.1");
-        float lost = 1400 - troll.healthPoint;
-        Assert.InRange(lost, 60, 90);
+        float health = troll.healthPoint;
+        for (int i = 0; i < 5; i++)
+        {
+            Do("attack 0 2", "wait 0.1");
+            Assert.InRange(health - troll.healthPoint, 60, 90);
+            health = troll.healthPoint;
+        }
         Assert.NotNull(GameObject.Find("DmgCanvas(Clone)"));
 
         Hero.criticalChance = -1;
-        Do("key Alpha1", "attack 0 2", "wait 0.1");
-        float kick = 1400 - lost - troll.healthPoint;
-        Assert.InRange(kick, 40, 60);
+        Do("key Alpha1");
+        for (int i = 0; i < 5; i++)
+        {
+            Do("attack 0 2", "wait 0.1");
+            Assert.InRange(health - troll.healthPoint, 40, 60);
+            health = troll.healthPoint;
+        }
     }
 
     [Fact]
