@@ -64,12 +64,13 @@ public class OcerlordController : MonoBehaviour {
 		if (sword)
 			equipped = sword.activeSelf;
 		healthPoint = baseHP + slotVitalityBonus;
-		changeAttributeBonus ();
-		if (healthSlider)
-			healthSlider.value = healthPoint;
 	}
 
 	void Update () {
+		// The slider and the agent follow the stats every frame, dead or alive.
+		changeAttributeBonus ();
+		if (healthSlider)
+			healthSlider.value = healthPoint;
 		if (isDead)
 			return;
 
@@ -79,9 +80,6 @@ public class OcerlordController : MonoBehaviour {
 			if (healthPoint > baseHP + slotVitalityBonus)
 				healthPoint = baseHP + slotVitalityBonus;
 		}
-		changeAttributeBonus ();
-		if (healthSlider)
-			healthSlider.value = healthPoint;
 
 		if (Input.GetKeyDown (KeyCode.Alpha1)) {
 			equipped = !equipped;
@@ -151,8 +149,6 @@ public class OcerlordController : MonoBehaviour {
 			if (playerSpawner)
 				playerSpawner.InitiateRespawn ();
 		}
-		if (healthSlider)
-			healthSlider.value = healthPoint;
 	}
 
 	/// <summary>
@@ -165,8 +161,6 @@ public class OcerlordController : MonoBehaviour {
 			agent.SetDestination (startPosition);
 		healthPoint = baseHP + slotVitalityBonus;
 		isDead = false;
-		if (healthSlider)
-			healthSlider.value = healthPoint;
 	}
 
 	/// <summary>
