@@ -73,7 +73,11 @@ public static class Commands
                 if (!Find(arg, out go)) return NoObject(arg);
                 var button = go.GetComponent<Button>();
                 if (!button) return "error: '" + arg + "' is not a button\n";
+                // The pointer comes onto the button for the click and, unless it was there, leaves as `exit` does.
+                bool over = hovered && Chain(hovered).Contains(go);
+                if (!over) PointerTo(go);
                 button.onClick.Invoke();
+                if (!over) PointerOff(go);
                 Host.Frame();
                 return "";
             case "rclick":
@@ -90,8 +94,7 @@ public static class Commands
                 return "";
             case "exit":
                 if (!Find(arg, out go)) return NoObject(arg);
-                Pointer(Chain(go), false);
-                if (hovered && Chain(hovered).Contains(go)) hovered = null;
+                PointerOff(go);
                 Host.Frame();
                 return "";
             case "drag":
@@ -207,6 +210,13 @@ public static class Commands
         Pointer(before.Where(o => !now.Contains(o)), false);
         Pointer(now.Where(o => !before.Contains(o)), true);
         hovered = go;
+    }
+
+    /// <summary>Moves the pointer off go and its parents.</summary>
+    static void PointerOff(GameObject go)
+    {
+        Pointer(Chain(go), false);
+        if (hovered && Chain(hovered).Contains(go)) hovered = null;
     }
 
     static void Pointer(IEnumerable<GameObject> objects, bool enter)

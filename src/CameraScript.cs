@@ -74,7 +74,7 @@ void Start(){
         else{
             xScale = 45;
         }
-        // A height over 1600 likewise leaves zScale unchanged.
+        // A height over 1600 leaves zScale unchanged.
         if(Screen.height <= 320){
             zScale = 15;
         }

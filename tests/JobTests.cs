@@ -109,11 +109,11 @@ public class JobTests
     public void Job06_ShopSellsItemsAndMergesRecipes()
     {
         Load(3);
-        Do("enter Item2", "click Item2");
+        Do("click Item2");
         Assert.Equal(2750, Hero.money);
         Assert.Equal("item2", Get<RawImage>("Slot1 Icon").texture.name);
 
-        Do("enter Item7", "click Item7");
+        Do("click Item7");
         Assert.Equal(2300, Hero.money);
         Assert.Equal("item7", Get<RawImage>("Slot1 Icon").texture.name);
         Assert.Equal("emptyslot", Get<RawImage>("Slot2 Icon").texture.name);
