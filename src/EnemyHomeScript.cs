@@ -72,9 +72,11 @@ public class EnemyHomeScript : MonoBehaviour
         }
         // The countdown is in seconds, so respawnTimeMin is read as minutes (1 to 10).
         sec = 60 * respawnTimeMin;
-        // FindGameObjectWithTag returns null when no Timer exists, and .transform on that throws
-        // before the check on the next line.
-        chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+        // Without an object tagged Timer, TS stays null and getLevel gives 1.
+        if (GameObject.FindGameObjectWithTag("Timer"))
+        {
+            chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+        }
         if (chronometer)
         {
             TS = chronometer.GetComponent<TimerScript>();

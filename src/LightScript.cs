@@ -67,14 +67,15 @@ public class LightScript : MonoBehaviour {
 
 
 
-				if(l.enabled == true){
+				// Switched off once the fade reaches zero.
+				if(l.enabled == true && l.intensity <= 0){
 					l.enabled = false;
 				}
 			}
 
 
-			// Gated on em only, so psA to psC follow ps's emission state.
-			if(em.enabled == true){
+			// Gated on ps's emission, so psA to psC follow its state; without ps they are left alone.
+			if(ps && em.enabled == true){
 				if(ps){
 					em.enabled = false;
 				}
@@ -107,7 +108,7 @@ public class LightScript : MonoBehaviour {
 				}
 			}
 
-			if(em.enabled == false){
+			if(ps && em.enabled == false){
 				if(ps){
 					em.enabled = true;
 				}

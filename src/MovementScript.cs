@@ -324,9 +324,9 @@ public class MovementScript : MonoBehaviour
             if (weapon.name == "Axe1" || weapon.name == "Axe2")
             {
                 if (_animator.GetBool("Attacking"))
-                    weapon.transform.localRotation = Quaternion.Euler(weapon.transform.localRotation.x, -160, weapon.transform.localRotation.z);
+                    weapon.transform.localRotation = Quaternion.Euler(weapon.transform.localRotation.eulerAngles.x, -160, weapon.transform.localRotation.eulerAngles.z);
                 else
-                    weapon.transform.localRotation = Quaternion.Euler(40, -160, weapon.transform.localRotation.z);
+                    weapon.transform.localRotation = Quaternion.Euler(40, -160, weapon.transform.localRotation.eulerAngles.z);
                 weapon.transform.localPosition = new Vector3(weapon.transform.localPosition.x, -0.1f, weapon.transform.localPosition.z);
             }
             else if (weapon.name == "Axe3")
@@ -336,12 +336,12 @@ public class MovementScript : MonoBehaviour
                 attackingLocalPosition = new Vector3(0.1f, 0.6f, 0);
                 if (_animator.GetBool("Attacking"))
                 {
-                    weapon.transform.localRotation = Quaternion.Euler(weapon.transform.localRotation.x, -160, weapon.transform.localRotation.z);
+                    weapon.transform.localRotation = Quaternion.Euler(weapon.transform.localRotation.eulerAngles.x, -160, weapon.transform.localRotation.eulerAngles.z);
                     weapon.transform.localPosition = attackingLocalPosition;
                 }
                 else
                 {
-                    weapon.transform.localRotation = Quaternion.Euler(50, -160, weapon.transform.localRotation.z);
+                    weapon.transform.localRotation = Quaternion.Euler(50, -160, weapon.transform.localRotation.eulerAngles.z);
                     weapon.transform.localPosition = attackingLocalPosition;
                 }
             }
@@ -573,9 +573,9 @@ public class MovementScript : MonoBehaviour
                                 break;
                         }
                     }                    
-                    else if (tag == "EnemyRhino")
+                    else if (tag == "EnemyRhino" || tag == "EnemySkeleton")
                     {
-                        // Rhino and SkeletonBig have a single attack and ignore the roll.
+                        // Rhino, Skeleton and SkeletonBig have a single attack and ignore the roll.
                         damageGear(true, "Move", 2, 1.233f, 0.6f, HS.damage, false, 1f);
                     }
                     else if (tag == "EnemyCreature")

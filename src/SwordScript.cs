@@ -61,8 +61,8 @@ public class SwordScript : MonoBehaviour
         int baseDamageMin = OC.baseDamage - 10;
         int baseDamageMax = OC.baseDamage + 10;
         damage = Random.Range(baseDamageMin, baseDamageMax + 1);
-        // Roll is 0 to 100 inclusive, so a critical chance of 0 still succeeds when the roll is 0.
-        critChance = Random.Range(0, 101);
+        // Roll is 1 to 100, so a critical chance of N succeeds N times in 100.
+        critChance = Random.Range(1, 101);
         if (critChance <= OC.criticalChance)
         {
             crit = true;

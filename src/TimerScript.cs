@@ -21,15 +21,15 @@ public class TimerScript : MonoBehaviour {
             min = 0;
             sec = 0;
         }
+        nxtSec = Time.time + 1;
 	}
 	
 	void FixedUpdate () {
         if(Time.time > nxtSec)
         {
             sec += 1;
-            // Next tick is scheduled from the current time, so lag delays the count instead of
-            // catching up.
-            nxtSec = Time.time + 1;
+            // Next tick is one second after the last scheduled one, so the count does not drift.
+            nxtSec += 1;
         }
         if(sec >= 60)
         {

@@ -74,7 +74,9 @@ public class TotemScript : MonoBehaviour {
         location = new int[10];
         player = GameObject.FindGameObjectWithTag("Player").transform;
         OC = player.GetComponent<OcerlordController>();
-        chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+        if (GameObject.FindGameObjectWithTag("Timer")){
+            chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+        }
         if (chronometer){
             TS = chronometer.GetComponent<TimerScript>();
         }
@@ -112,8 +114,8 @@ public class TotemScript : MonoBehaviour {
             }
         }
 
-        // R and Escape are accepted only while congratsScreenActive is set. congratsFunction
-        // clears it 1 second after the screen appears.
+        // R and Escape are accepted while congratsScreenActive is set, from the moment the
+        // victory screen appears.
         if (congratsScreenActive){
             if (Input.GetKeyDown(KeyCode.R))
             {
@@ -165,7 +167,7 @@ public class TotemScript : MonoBehaviour {
     void FixedUpdate(){
         // A wave fires only when TS.min exactly equals the expected minute, then the target moves
         // up by one. Spawns are 0.6 s apart: 0, 0.6, 1.2, 1.8 and 2.4 s.
-        if (minute == TS.min)
+        if (TS && minute == TS.min)
         {
             minute += 1;
             if (npc1 && npcSpawner1)
@@ -206,7 +208,7 @@ public class TotemScript : MonoBehaviour {
     }
     /// <summary>
     /// Returns the first empty slot. When all ten are taken it returns 0, so a new target reuses
-    /// slot 0.
+    /// slot 0 once its particle is retired.
     /// </summary>
     int getLocation(){
         int loc = 0;
@@ -216,6 +218,9 @@ public class TotemScript : MonoBehaviour {
                 loc = i;
                 i = 10;
             }
+        }
+        if (particleList[loc]){
+            removeLocation(loc);
         }
         return loc;
     }
@@ -340,11 +345,11 @@ public class TotemScript : MonoBehaviour {
     }
     
     /// <summary>
-    /// Limits the restart and menu keys to 1 second after the victory screen appears.
+    /// Keeps the restart and menu keys on once the victory screen has been up for 1 second.
     /// </summary>
     IEnumerator congratsFunction(){
         yield return new WaitForSeconds(1);
-        congratsScreenActive = false;
+        congratsScreenActive = true;
     }
     
 }

@@ -79,9 +79,8 @@ public class TurretControllerSimple : MonoBehaviour {
             bullet.GetComponentInChildren<TurretDmgScript>().damage = damage + (8 * OC.lvl);
         }
 
-        // If both flame systems are assigned, blueFire is set up even on a red firer.
         if (((canon == "blueFirer") && blueFire) || ((canon == "redFirer") && redFire)) {
-            if (blueFire) {
+            if (canon == "blueFirer") {
                 if (blueFire.GetComponent<ParticleDmgScript>()){
                     setupPDS(blueFire);
                 }
@@ -313,12 +312,14 @@ public class TurretControllerSimple : MonoBehaviour {
     }
 
     /// <summary>
-    /// Lets the light fade over a second before switching it off; Update may start several of these
-    /// while the flame stays off.
+    /// Lets the light fade over a second before switching it off, unless the flame is back on by
+    /// then; Update may start several of these while the flame stays off.
     /// </summary>
     IEnumerator turnOffLight() {
         yield return new WaitForSeconds (1);
-        flameLight.enabled = false;
+        if (!activeLight) {
+            flameLight.enabled = false;
+        }
     }
 
 

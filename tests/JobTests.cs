@@ -204,6 +204,19 @@ public class JobTests
         Near("Tripod(Clone)", new Vector3(0, 0, 6));
         Assert.True(Until(() => GameObject.Find("Tripod Bullet(Clone)"), 3));
         Assert.True(Until(() => Hero.healthPoint < 1000, 1));
+
+        // The monster's axe keeps its tilt while it swings.
+        Load(2);
+        var monster = Near("Monster Green(Clone)", new Vector3(0, 0, 2));
+        Assert.True(Until(() => monster.GetComponent<Animator>().GetBool("Attacking"), 3));
+        Do("wait 0.1");
+        Assert.Equal(40, monster.transform.FindChild("Axe1").localRotation.eulerAngles.x, 1);
+
+        // A skeleton attacks with a damage sphere.
+        Load(2);
+        Near("Monster Green(Clone)", new Vector3(0, 0, 2)).tag = "EnemySkeleton";
+        Assert.True(Until(() => GameObject.Find("Monster Green Damage(Clone)"), 3));
+        Assert.True(Until(() => Hero.healthPoint < 1000, 1));
     }
 
     [Fact]
@@ -242,6 +255,15 @@ public class JobTests
         float before = Hero.healthPoint;
         Do("hit " + flame.name + " Hero");
         Assert.Equal(before - 100f / 110, Hero.healthPoint, 2);
+
+        // A red firer that also holds a blue flame sets up its red one.
+        Load(2);
+        var prefab = Get<EnemyHomeScript>("Firer Base").turretObject1.GetComponentInChildren<TurretControllerSimple>();
+        prefab.blueFire = new GameObject("Spare BlueFlame").AddComponent<ParticleSystem>();
+        prefab.blueFire.gameObject.AddComponent<ParticleDmgScript>();
+        var red = Object.Instantiate(prefab.transform.parent.gameObject, new Vector3(-35, 0, -20), Quaternion.identity).GetComponentInChildren<TurretControllerSimple>();
+        Do("wait 0.1");
+        Assert.Equal(1, red.redFire.GetComponent<ParticleDmgScript>().value);
     }
 
     [Fact]
@@ -265,9 +287,18 @@ public class JobTests
         Get<HealthScript>("totem#1").TakeDamage(9999, false, false);
         Do("wait 0.1");
         Assert.True(Obj("Totem Congrats Panel").activeSelf);
-        Do("key R", "wait 0.1");
+        Do("wait 1.5", "key R", "wait 0.1");
         Assert.Equal("Level2", Scene);
         Assert.False(Obj("Totem Congrats Panel").activeSelf);
+
+        // The wave at minute 3 is level 2 (3 / 2 rounded up).
+        var timer = Get<TimerScript>("Timer");
+        for (int min = 1; min <= 3; min++)
+        {
+            timer.min = min;
+            Do("wait 0.1");
+        }
+        Assert.Equal(2, Get<TotemScript>("totem#1").npc1.GetComponent<HealthScript>().level);
     }
 
     [Fact]
@@ -333,7 +364,7 @@ public class JobTests
     public void Job17_LampsLightAtNight()
     {
         Load(3);
-        Do("wait 1");
+        Do("wait 2.1");
         Assert.True(Get<SunScript>("Sun").isDay);
         Assert.False(Get<Light>("Lamp1").enabled);
         Do("wait 13");
