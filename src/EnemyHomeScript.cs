@@ -73,9 +73,10 @@ public class EnemyHomeScript : MonoBehaviour
         // The countdown is in seconds, so respawnTimeMin is read as minutes (1 to 10).
         sec = 60 * respawnTimeMin;
         // Without an object tagged Timer, TS stays null and getLevel gives 1.
-        if (GameObject.FindGameObjectWithTag("Timer"))
+        GameObject timer = GameObject.FindGameObjectWithTag("Timer");
+        if (timer)
         {
-            chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+            chronometer = timer.transform;
         }
         if (chronometer)
         {

@@ -74,8 +74,9 @@ public class TotemScript : MonoBehaviour {
         location = new int[10];
         player = GameObject.FindGameObjectWithTag("Player").transform;
         OC = player.GetComponent<OcerlordController>();
-        if (GameObject.FindGameObjectWithTag("Timer")){
-            chronometer = GameObject.FindGameObjectWithTag("Timer").transform;
+        GameObject timer = GameObject.FindGameObjectWithTag("Timer");
+        if (timer){
+            chronometer = timer.transform;
         }
         if (chronometer){
             TS = chronometer.GetComponent<TimerScript>();
