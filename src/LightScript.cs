@@ -27,7 +27,7 @@ public class LightScript : MonoBehaviour {
 
 	void Start () {
 		// Requires an object tagged "Sun" carrying SunScript, otherwise Update fails every frame.
-		sunScript = (GameObject.FindGameObjectWithTag("Sun").transform.GetComponent<SunScript>() as SunScript);
+		sunScript = GameObject.FindGameObjectWithTag("Sun").transform.GetComponent<SunScript>();
 
 		if(l){
 			// Night fade-in target is the light's starting intensity.

@@ -25,7 +25,7 @@ public class MakeMapObject : MonoBehaviour {
 			player = hero.transform;
 		mapObject = new MapObject ();
 		mapObject.owner = gameObject;
-		mapObject.icon = Instantiate (icon) as Image;
+		mapObject.icon = Instantiate (icon);
 		mapObject.icon.transform.SetParent (minimap.transform, false);
 		Update ();
 	}

@@ -266,7 +266,7 @@ public class TotemScript : MonoBehaviour {
     void initiateParticle(Transform objTransform, int loc){
         // The target is set on the prefab, so the instantiated copy carries it.
         healParticle.GetComponent<ParticleFollowObject>().target = objTransform;
-        particleList[loc] = Instantiate(healParticle, particleSpawner.position, particleSpawner.rotation) as ParticleSystem;
+        particleList[loc] = Instantiate(healParticle, particleSpawner.position, particleSpawner.rotation);
     }
 
     void settingParticleDamageScript(ParticleSystem ps, bool heal, float value, GameObject obj){
