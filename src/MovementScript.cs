@@ -826,14 +826,14 @@ public class MovementScript : MonoBehaviour
     /// </summary>
     IEnumerator instantiateDmg(float time, int spawnNumber, float dmgNumber)
     {
-        bool B = false;
+        bool stillAttacking = false;
         yield return new WaitForSeconds(time);
         switch (tag)
         {
             case "EnemyTroll":
                 if (_animation.IsPlaying("Attack_01") || _animation.IsPlaying("Attack_02"))
                 {
-                    B = true;
+                    stillAttacking = true;
                 }
                 break;
             case "EnemySkeleton":
@@ -843,7 +843,7 @@ public class MovementScript : MonoBehaviour
                 if(_animator.GetInteger("Move") == 2 || _animator.GetInteger("Move") == 4)
                 {
                     _animator.SetInteger("Move", 0);
-                    B = true;
+                    stillAttacking = true;
                 }
                 // Move 3 has two hits. dmgNumber 2 marks the last one, so only that hit resets
                 // Move.
@@ -853,31 +853,31 @@ public class MovementScript : MonoBehaviour
                     {
                         _animator.SetInteger("Move", 0);
                     }
-                    B = true;
+                    stillAttacking = true;
                 }
                 break;
             case "EnemyMonster":
                 if (_animator.GetInteger("Move") == 2 || _animator.GetInteger("Move") == 3)
                 {
-                    B = true;
+                    stillAttacking = true;
                 }
                 break;
             case "EnemySkeletonBig":
-                if (_animation.IsPlaying("Attack1h1")) B = true;
+                if (_animation.IsPlaying("Attack1h1")) stillAttacking = true;
                 break;
             case "EnemyMinotaur":
-                if (_animation.IsPlaying("Attack_1") || _animation.IsPlaying("Attack_2") || _animation.IsPlaying("Attack_3")) B = true;
+                if (_animation.IsPlaying("Attack_1") || _animation.IsPlaying("Attack_2") || _animation.IsPlaying("Attack_3")) stillAttacking = true;
                 break;
             case "Totem":
                 break;
             case "EnemyCyclop":
-                if (_animation.IsPlaying("attack_1") || _animation.IsPlaying("attack_2")) B = true;
+                if (_animation.IsPlaying("attack_1") || _animation.IsPlaying("attack_2")) stillAttacking = true;
                 break;
             case "EnemySpider":
-                if (_animation.IsPlaying("Attack") || _animation.IsPlaying("Attack_Left") || _animation.IsPlaying("Attack_Right")) B = true;
+                if (_animation.IsPlaying("Attack") || _animation.IsPlaying("Attack_Left") || _animation.IsPlaying("Attack_Right")) stillAttacking = true;
                 break;
         }
-        if (B)
+        if (stillAttacking)
         {
             if (spawnNumber == 1 && dmgSpawn)
             {
@@ -892,7 +892,7 @@ public class MovementScript : MonoBehaviour
 
      IEnumerator instantiateShot(float time)
     {
-        bool C = false;
+        bool stillShooting = false;
         yield return new WaitForSeconds(time);
         switch (tag)
         {
@@ -900,14 +900,14 @@ public class MovementScript : MonoBehaviour
             case "EnemyAlienChar":
                 if (_animator.GetInteger("Move") == 2)
                 {
-                    C = true;
+                    stillShooting = true;
                 }
                 break;
             case "Demon":
-                if (_animation.IsPlaying("Hit")) C = true;
+                if (_animation.IsPlaying("Hit")) stillShooting = true;
                 break;
         }
-        if (C) {
+        if (stillShooting) {
             Instantiate(bulletObject, bulletSpawn.position, bulletSpawn.rotation);
         }        
     }
