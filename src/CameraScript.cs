@@ -27,7 +27,7 @@ public class CameraScript : MonoBehaviour
     private bool wheelOn;
     public bool toThePlayer;
     private Transform player;
-    float A, B;
+    float offsetY, offsetZ;
 
     float xScale, zScale;
 
@@ -46,13 +46,13 @@ void Start(){
     void FixedUpdate()
     {
         if(toThePlayer){
-            // The offsets grow with the screen size. At 1920x1080, A = -10 + 16.2 = 6.2 and B =
-            // -7.5 - 7.8 = -15.3.
-            A = -10 + (Screen.width-300)*1f/100;
-            B = -7.5f - (Screen.height-300)*1f/100;
+            // The offsets grow with the screen size. At 1920x1080, offsetY = -10 + 16.2 = 6.2 and
+            // offsetZ = -7.5 - 7.8 = -15.3.
+            offsetY = -10 + (Screen.width-300)*1f/100;
+            offsetZ = -7.5f - (Screen.height-300)*1f/100;
             // Slerp by deltaTime * speed eases toward the target each step rather than snapping to
             // it.
-            transform.position = Vector3.Slerp (transform.position, new Vector3(player.position.x, 0 + player.position.y + A, player.position.z + B), Time.deltaTime * speed);
+            transform.position = Vector3.Slerp (transform.position, new Vector3(player.position.x, player.position.y + offsetY, player.position.z + offsetZ), Time.deltaTime * speed);
         }
 
         // The first width bracket that fits wins; widths over 1600 get 45.
